@@ -221,7 +221,10 @@ public class Menu : MonoBehaviour
 		Time.timeScale  = 1;
 		
 		if (close_0_ab_1_lead_2 != 0)
+		{
 			OpenCloseLeaderAbout(false);
+			close_0_ab_1_lead_2 = 0;
+		}
 	}
 	public void PauseGame()
 	{

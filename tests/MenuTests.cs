@@ -142,6 +142,18 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void AboutOpensAtTheFirstTapAfterARunStartedFromIt()
+	{
+		Menu menu = Open();
+		Program.Command("OpenAbout");
+		Program.Command("PlayGame");
+		Program.Command("PauseGame");
+		Program.Command("OpenAbout");
+		Assert.True(menu.Leader.enabled);
+		Assert.EndsWith("ZalraNo@gmail.com\n", menu.Leader.text);
+	}
+
+	[Fact]
 	public void SoundAndSensitivityAreReadBackAtTheNextStart()
 	{
 		Menu menu = Open();
