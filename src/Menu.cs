@@ -98,9 +98,9 @@ public class Menu : MonoBehaviour
 	void MyStart()
 	{	
 		int downstair;
-		// Offline, the top row is placed lower (Screen.height / 12 instead of / 6) and Check polls
-		// every 15 seconds; once online, MyStart runs again, cancels the polling and moves the row
-		// back up.
+		// Offline, the top row sits nearer the top edge (Screen.height / 12 below it instead of / 6)
+		// and Check polls every 15 seconds; once online, MyStart runs again, cancels the polling
+		// and moves the row down.
 		if (Application.internetReachability != NetworkReachability.NotReachable) 
 		{
 			downstair = 6;
