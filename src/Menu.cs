@@ -235,7 +235,7 @@ public class Menu : MonoBehaviour
 		if (Leader.enabled)
 			OpenAbout();
 	}
-	void OnApplicationPause(bool b)
+	void OnApplicationPause(bool pauseStatus)
 	{
 		// Backgrounding the app pauses only a run that is both started and unpaused.
 		if (!isPaused && isStarted)
@@ -265,19 +265,19 @@ public class Menu : MonoBehaviour
 		
 		HideUnhide(false);
 	}
-	void HideUnhide(bool p)
+	void HideUnhide(bool inPlay)
 	{
-		// p true means in play: the in-game buttons are shown and the menu controls are hidden.
-		isPaused = !p;
-		Pause.image.enabled = p;
-		Play.image.enabled = !p; 
-		About.image.enabled = !p;
-		LeaderBoard.image.enabled = !p;
-		Reload.image.enabled = p;
-		Sound.image.enabled  = !p;
-		Sensitivity.gameObject.SetActive(!p);
-		SensetivityText.enabled = !p;
-		SensBack.enabled = !p;
+		// In play, the in-game buttons are shown and the menu controls are hidden.
+		isPaused = !inPlay;
+		Pause.image.enabled = inPlay;
+		Play.image.enabled = !inPlay; 
+		About.image.enabled = !inPlay;
+		LeaderBoard.image.enabled = !inPlay;
+		Reload.image.enabled = inPlay;
+		Sound.image.enabled  = !inPlay;
+		Sensitivity.gameObject.SetActive(!inPlay);
+		SensetivityText.enabled = !inPlay;
+		SensBack.enabled = !inPlay;
 	}
 	//Leaders
 	#region OpenLeaderboard & OpenClose
