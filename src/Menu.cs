@@ -141,8 +141,8 @@ public class Menu : MonoBehaviour
 		{
 			if (Input.GetKeyDown(KeyCode.Escape))
 				PauseGame();
-			// This runs only while unpaused and score is never scaled by timeScale directly;
-			// PauseGame sets isPaused, so no score is added during a pause.
+			// This runs only while unpaused; PauseGame sets isPaused, so no score is added during a
+			// pause.
 			score += xScore * Time.deltaTime;
 			Score.text  = ((int)score).ToString();
 		}
